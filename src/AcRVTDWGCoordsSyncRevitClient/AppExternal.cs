@@ -4,7 +4,6 @@ using Autodesk.Revit.UI;
 using System.Reflection;
 using Autodesk.Revit.Attributes;
 using System.Windows.Forms;
-using Autodesk.Revit.DB.Events;
 using AcRVTDWGDataFormats;
 namespace AcRVTDWGCoordsSyncRevitClient
 {
@@ -13,7 +12,6 @@ namespace AcRVTDWGCoordsSyncRevitClient
   using System.IO;
   using System.Reflection;
   using Autodesk.Revit.DB;
-  using Autodesk.Revit.DB.Structure;
   using Autodesk.Revit.UI;
   using System.Windows.Forms;
 
