@@ -18,7 +18,7 @@ public class AddInTests
 	// file written from xml, and each message box the answer.
 	static Result Run(Document doc, string picks, string name, string xml, DialogResult answer = DialogResult.Yes)
 	{
-		var file = Path.Combine(Path.GetTempPath(), name + ".xml");
+		var file = Path.GetFullPath(name + ".xml");
 		File.WriteAllText(file, xml);
 		Console.SetIn(new StringReader(picks));
 		var timer = new Timer { Interval = 300, Enabled = true };
