@@ -5,16 +5,9 @@ using System.Reflection;
 using Autodesk.Revit.Attributes;
 using System.Windows.Forms;
 using AcRVTDWGDataFormats;
+using System.IO;
 namespace AcRVTDWGCoordsSyncRevitClient
 {
-	using AcRVTDWGDataFormats;
-	using System;
-  using System.IO;
-  using System.Reflection;
-  using Autodesk.Revit.DB;
-  using Autodesk.Revit.UI;
-  using System.Windows.Forms;
-
   internal partial class AppExternal : IExternalApplication
 		{
 	  /// <summary>
