@@ -82,7 +82,7 @@ namespace AcRVTDWGCoordsSyncRevitClient
 						// exists.
 						if (destPt2.IsAlmostEqualTo(destPt1))
 						{
-							System.Windows.Forms.MessageBox.Show(string.Format("ERROR: Same point as Origin selected - aborting command!"));
+							System.Windows.Forms.MessageBox.Show("ERROR: Same point as Origin selected - aborting command!");
 							return Result.Failed;
 						}
 
@@ -90,7 +90,7 @@ namespace AcRVTDWGCoordsSyncRevitClient
 						// same elevation, within a 1e-7 ft tolerance.
 						if (Math.Abs(destPt2.Z - destPt1.Z) > 0.0000001)
 						{
-							System.Windows.Forms.MessageBox.Show(string.Format("ERROR: Points have different Elevations - probably a non-horizontal Workplane active!"));
+							System.Windows.Forms.MessageBox.Show("ERROR: Points have different Elevations - probably a non-horizontal Workplane active!");
 							return Result.Failed;
 						}
 
