@@ -147,21 +147,21 @@ namespace AcRVTDWGCoordsSyncRevitClient
 							projLocation = _doc.GetElement(existLocationId) as ProjectLocation;
 
 						//Unit conversions:
-						double mergeFactor = 1.0;
+						double feetPerUnit = 1.0;
 						// Revit internal lengths are feet; each factor converts one file unit to
 						// feet, e.g. 10 m times 3.28084 gives 32.8084 ft. Unlisted units keep
 						// factor 1.0.
 						switch (cSYS.Units)
 						{
-							case CoordSysUnits.ft_dec: mergeFactor = 1.0; break;
-							case CoordSysUnits.in_dec: mergeFactor = 0.0833333333333333333; break;
-							case CoordSysUnits.m: mergeFactor = 3.28083989501312; break;
-							case CoordSysUnits.cm: mergeFactor = 0.0328083989501312; break;
-							case CoordSysUnits.mm: mergeFactor = 0.00328083989501312; break;
+							case CoordSysUnits.ft_dec: feetPerUnit = 1.0; break;
+							case CoordSysUnits.in_dec: feetPerUnit = 0.0833333333333333333; break;
+							case CoordSysUnits.m: feetPerUnit = 3.28083989501312; break;
+							case CoordSysUnits.cm: feetPerUnit = 0.0328083989501312; break;
+							case CoordSysUnits.mm: feetPerUnit = 0.00328083989501312; break;
 						}
 
 						//New Position
-						ProjectPosition currPos = _app.Create.NewProjectPosition(mergeFactor * cSYS.OriginX, mergeFactor * cSYS.OriginY, mergeFactor * cSYS.OriginZ, cSYS.RotationInXYPlane - rotationToNorth);
+						ProjectPosition currPos = _app.Create.NewProjectPosition(feetPerUnit * cSYS.OriginX, feetPerUnit * cSYS.OriginY, feetPerUnit * cSYS.OriginZ, cSYS.RotationInXYPlane - rotationToNorth);
 						projLocation.SetProjectPosition(destPt1, currPos);
 
 						System.Windows.Forms.MessageBox.Show(string.Format("Successfully set Shared Coordinates '{0}'", newLocName));
