@@ -161,8 +161,8 @@ namespace AcRVTDWGCoordsSyncRevitClient
 						}
 
 						//New Position
-						ProjectPosition currPos = _app.Create.NewProjectPosition(feetPerUnit * cSYS.OriginX, feetPerUnit * cSYS.OriginY, feetPerUnit * cSYS.OriginZ, cSYS.RotationInXYPlane - rotationToNorth);
-						projLocation.SetProjectPosition(destPt1, currPos);
+						ProjectPosition newPosition = _app.Create.NewProjectPosition(feetPerUnit * cSYS.OriginX, feetPerUnit * cSYS.OriginY, feetPerUnit * cSYS.OriginZ, cSYS.RotationInXYPlane - rotationToNorth);
+						projLocation.SetProjectPosition(destPt1, newPosition);
 
 						System.Windows.Forms.MessageBox.Show(string.Format("Successfully set Shared Coordinates '{0}'", newLocName));
 
